@@ -47,20 +47,20 @@ namespace UnityEngine
             frame++;
             Time.deltaTime = seconds * Time.timeScale;
             Time.time += Time.deltaTime;
-            foreach (var b in Behaviours().Where(b => !b.started))
+            foreach (var b in Live<MonoBehaviour>().Where(b => !b.started))
             {
                 b.started = true;
                 Call(b, "Start");
             }
             if (Time.deltaTime > 0)
             {
-                foreach (var b in Behaviours())
+                foreach (var b in Live<MonoBehaviour>())
                 {
                     Call(b, "FixedUpdate");
                 }
                 Physics();
             }
-            foreach (var b in Behaviours())
+            foreach (var b in Live<MonoBehaviour>())
             {
                 Call(b, "Update");
             }
@@ -114,8 +114,8 @@ namespace UnityEngine
             }
         }
 
-        static List<MonoBehaviour> Behaviours() =>
-            Objects.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+        // The components of type T on the scene's active objects.
+        static List<T> Live<T>() => Objects.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<T>()).ToList();
 
         // Start, Update, FixedUpdate and OnTriggerEnter2D may be private, so they are found by name.
         static void Call(MonoBehaviour b, string method, params object[] args)
@@ -130,12 +130,12 @@ namespace UnityEngine
         // body, call OnTriggerEnter2D on both sides.
         static void Physics()
         {
-            foreach (var body in Objects.Select(o => o.GetComponent<Rigidbody2D>()).Where(b => b != null && !b.isKinematic))
+            foreach (var body in Live<Rigidbody2D>().Where(b => !b.isKinematic))
             {
                 body.fallSpeed += 9.81f * Time.deltaTime;
                 body.transform.Translate(Vector3.down * (body.fallSpeed * Time.deltaTime));
             }
-            var colliders = Objects.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<Collider2D>()).Where(c => c.enabled).ToList();
+            var colliders = Live<Collider2D>().Where(c => c.enabled).ToList();
             var now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
             {
