@@ -48,11 +48,10 @@ static class Game
         Assert.True(done());
     }
 
-    public static GameObject Find(string name) => GameObject.Find(name);
-    public static bool Shown(string canvas) => Find(canvas).GetComponent<Canvas>().enabled;
+    public static bool Shown(string canvas) => GameObject.Find(canvas).GetComponent<Canvas>().enabled;
     public static GameObject[] Coconuts => Engine.Objects.Where(o => o.tag == "Coconut").ToArray();
-    public static Transform Monkey => Find("Monkey").transform;
-    public static GameController Controller => Find("GameController").GetComponent<GameController>();
+    public static Transform Monkey => GameObject.Find("Monkey").transform;
+    public static GameController Controller => GameObject.Find("GameController").GetComponent<GameController>();
 
     // Puts the monkey in the lane of the next coconut and lets it fall onto it.
     public static void HitByCoconut()

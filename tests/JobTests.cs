@@ -17,10 +17,10 @@ public class JobTests
     {
         Game.Launch(best: 12);
         Game.Run(1.9f);
-        Assert.NotNull(Game.Find("Loading"));
+        Assert.NotNull(GameObject.Find("Loading"));
         Game.Run(0.2f);
-        Assert.Null(Game.Find("Loading"));
-        Assert.True(Game.Find("Menu").GetComponent<MenuScript>().start.enabled);
+        Assert.Null(GameObject.Find("Loading"));
+        Assert.True(GameObject.Find("Menu").GetComponent<MenuScript>().start.enabled);
         Assert.True(Game.Shown("StartMenu"));
         Assert.False(Game.Shown("QuitMenu") || Game.Shown("PausedCanvas") || Game.Shown("CocoCanvas"));
         Assert.Equal("最高纪录:12", Game.Controller.highestText.text);
@@ -31,30 +31,30 @@ public class JobTests
     {
         Game.Launch();
         Game.Run(2.1f);
-        Assert.Null(Game.Find("LeftArrow"));
+        Assert.Null(GameObject.Find("LeftArrow"));
         Player.Press(ConsoleKey.Enter);
         Assert.False(Game.Shown("StartMenu"));
-        Assert.True(Game.Find("Hint").GetComponent<Canvas>().enabled);
+        Assert.True(GameObject.Find("Hint").GetComponent<Canvas>().enabled);
         var scales = new List<float>();
         for (int i = 0; i < 50; i++)
         {
             Game.Run(0.02f);
-            scales.Add(Game.Find("LeftArrow").transform.localScale.x);
+            scales.Add(GameObject.Find("LeftArrow").transform.localScale.x);
         }
         Assert.All(scales, s => Assert.InRange(s, 1f, 1.2f));
         Assert.True(scales.Max() - scales.Min() > 0.15f);
         Game.Run(1.9f);
-        Assert.NotNull(Game.Find("RightArrow"));
+        Assert.NotNull(GameObject.Find("RightArrow"));
         Game.Run(0.2f);
-        Assert.Null(Game.Find("Hint"));
-        Assert.Null(Game.Find("RightArrow"));
+        Assert.Null(GameObject.Find("Hint"));
+        Assert.Null(GameObject.Find("RightArrow"));
     }
 
     [Fact]
     public void CoconutsFallInTwoLanesScoreRaiseTheStageAndOnlyRaiseTheBest()
     {
         Game.Play(best: 3);
-        Game.Find("Monkey").GetComponent<Collider2D>().enabled = false;
+        GameObject.Find("Monkey").GetComponent<Collider2D>().enabled = false;
         Game.Run(1.9f);
         Assert.Empty(Game.Coconuts);
         Assert.True(Game.Shown("CocoCanvas"));
@@ -109,14 +109,14 @@ public class JobTests
         Assert.False(Game.Shown("QuitMenu"));
 
         Game.HitByCoconut();
-        var monkey = Game.Find("Monkey");
+        var monkey = GameObject.Find("Monkey");
         var controller = monkey.GetComponent<Monkeycontroller>();
         var effect = Engine.Objects.Single(o => o.name == "Effect(Clone)");
         Assert.Same(monkey.transform, effect.transform.parent);
         Assert.Equal(monkey.transform.position.x, effect.transform.position.x);
         Assert.Contains("[ad stand-in]", Game.Log.ToString());
         Assert.False(Game.Shown("CocoCanvas"));
-        Assert.False(controller.climb.enabled || Game.Find("marm").GetComponent<Animator>().enabled);
+        Assert.False(controller.climb.enabled || GameObject.Find("marm").GetComponent<Animator>().enabled);
         Assert.True(controller.end.enabled);
         Assert.False(monkey.GetComponent<Rigidbody2D>().isKinematic);
         var score = Game.Controller.score;
@@ -137,22 +137,22 @@ public class JobTests
         Game.Run(1);
         Player.Press(ConsoleKey.P);
         Game.Run(3);
-        Assert.NotNull(Game.Find("Loading"));
+        Assert.NotNull(GameObject.Find("Loading"));
         Player.Press(ConsoleKey.R);
         Game.Run(1.1f);
-        Assert.Null(Game.Find("Loading"));
+        Assert.Null(GameObject.Find("Loading"));
 
         Player.Press(ConsoleKey.Enter);
         Game.RunUntil(() => Game.Coconuts.Length > 0);
         Player.Press(ConsoleKey.P);
         Assert.True(Game.Shown("PausedCanvas"));
         Assert.Equal(0f, Time.timeScale);
-        Assert.False(Game.Find("Monkey").GetComponent<AudioSource>().enabled);
+        Assert.False(GameObject.Find("Monkey").GetComponent<AudioSource>().enabled);
         var y = Game.Coconuts[0].transform.position.y;
-        var sky = Game.Find("Sky").transform.position.y;
+        var sky = GameObject.Find("Sky").transform.position.y;
         Game.Run(3);
         Assert.Single(Game.Coconuts);
-        Assert.Equal((y, sky), (Game.Coconuts[0].transform.position.y, Game.Find("Sky").transform.position.y));
+        Assert.Equal((y, sky), (Game.Coconuts[0].transform.position.y, GameObject.Find("Sky").transform.position.y));
         Player.Press(ConsoleKey.R);
         Assert.False(Game.Shown("PausedCanvas"));
         Assert.Equal(1f, Time.timeScale);
@@ -166,10 +166,10 @@ public class JobTests
         Game.HitByCoconut();
         var best = PlayerPrefs.GetInt("highest");
         Assert.True(best > 0);
-        var monkey = Game.Find("Monkey");
+        var monkey = GameObject.Find("Monkey");
         Player.Press(ConsoleKey.N);
-        Assert.NotSame(monkey, Game.Find("Monkey"));
-        Assert.Null(Game.Find("Loading"));
+        Assert.NotSame(monkey, GameObject.Find("Monkey"));
+        Assert.Null(GameObject.Find("Loading"));
         Assert.Equal(0, PlayerPrefs.GetInt("restart"));
         Assert.True(Game.Shown("StartMenu") && !Game.Shown("QuitMenu"));
         Assert.Equal(0, Game.Controller.score);
@@ -177,7 +177,7 @@ public class JobTests
         // Only the launch right after a restart skips the splash.
         SceneManager.LoadScene(Player.Scene);
         Game.Run(1);
-        Assert.NotNull(Game.Find("Loading"));
+        Assert.NotNull(GameObject.Find("Loading"));
     }
 
     [Fact]
@@ -215,7 +215,7 @@ public class JobTests
         Assert.Contains("} offered on WeChatMoments, WeChat\nget user info result :\n{\"", log);
         Assert.True(File.Exists(path));
 
-        var ssdk = Game.Find("GameController").GetComponent<ShareSDK>();
+        var ssdk = GameObject.Find("GameController").GetComponent<ShareSDK>();
         ssdk.shareHandler(2, ResponseState.Fail, PlatformType.WeChat, new Hashtable { ["error_code"] = 40001, ["error_msg"] = "invalid" });
         ssdk.shareHandler(3, ResponseState.Cancel, PlatformType.WeChat, null);
         Assert.Contains("fail! error code = 40001; error msg = invalid\ncancel !\n", Game.Log.ToString());
@@ -225,9 +225,9 @@ public class JobTests
     public void SceneryScrollsWhilePlayingAndTheLeavesDropOnTheQuitMenu()
     {
         Game.Play();
-        var monkey = Game.Find("Monkey").GetComponent<Collider2D>();
+        var monkey = GameObject.Find("Monkey").GetComponent<Collider2D>();
         monkey.enabled = false;
-        Transform tree = Game.Find("Tree").transform, bird = Game.Find("Bird").transform, leaves = Game.Find("Leaves").transform;
+        Transform tree = GameObject.Find("Tree").transform, bird = GameObject.Find("Bird").transform, leaves = GameObject.Find("Leaves").transform;
         bool treeBack = false, birdBack = false;
         for (int i = 0; i < 200; i++)
         {
@@ -246,7 +246,7 @@ public class JobTests
             }
         }
         Assert.True(treeBack && birdBack);
-        Assert.InRange(Game.Find("Sky").transform.position.y, -6.03f, -5.93f);
+        Assert.InRange(GameObject.Find("Sky").transform.position.y, -6.03f, -5.93f);
         Assert.Equal(9f, leaves.position.y);
 
         monkey.enabled = true;
