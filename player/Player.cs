@@ -54,7 +54,8 @@ public static class Player
         switch (key)
         {
             case ConsoleKey.Enter: menu.StartLevel(); break;
-            case ConsoleKey.P: menu.PauseGame(); break;
+            // The quit menu covers the PAUSE button; the fallen monkey it would silence is gone.
+            case ConsoleKey.P: if (!menu.quitCanvas.enabled) menu.PauseGame(); break;
             case ConsoleKey.R: menu.ResumeGame(); break;
             case ConsoleKey.N: menu.OnClick(Scene); break;
             case ConsoleKey.Q: menu.ExitGame(); break;
@@ -78,10 +79,10 @@ public static class Player
     static void Show()
     {
         var game = GameObject.Find("GameController").GetComponent<GameController>();
-        var monkey = GameObject.Find("Monkey").transform;
+        var monkey = GameObject.Find("Monkey");
         var now = "shown: " + string.Join(", ", new[] { "Loading", "StartMenu", "QuitMenu", "PausedCanvas", "CocoCanvas" }.Where(n => GameObject.Find(n)?.GetComponent<Canvas>().enabled == true)) +
             " | " + game.cocoText.text + " " + game.stageText.text + " " + game.highestText.text +
-            " | monkey " + (monkey.position.x < 0 ? "left" : "right") +
+            " | monkey " + (monkey == null ? "gone" : monkey.transform.position.x < 0 ? "left" : "right") +
             " | coconuts at x " + string.Join(" ", Engine.Objects.Where(o => o.tag == "Coconut").Select(o => o.transform.position.x));
         if (now != seen)
         {

@@ -32,10 +32,11 @@ public class DoubleClicEXIT : MonoBehaviour {
                         Application.Quit();
                     
                 }
-                //否则计数归零
+                //否则这次按键算作第一次
                 else
                 {
-                    CiShu = 0;
+                    CiShu = 1;
+                    i1 = i2;
                 }
             }
         }

@@ -9,10 +9,10 @@ public class Monkeycontroller : MonoBehaviour {
     public AudioSource climb2;
 
     /// <summary>
-    /// Screen.width is read again in Start; the swipe threshold is 5% of the screen width, e.g. 54
+    /// Screen.width is read in Start; the swipe threshold is 5% of the screen width, e.g. 54
     /// pixels on a 1080-pixel-wide screen.
     /// </summary>
-    private float fingerActionSensitivity = Screen.width * 0.05f;
+    private float fingerActionSensitivity = 0f;
 
     private  float fingerBeginX = 0f;
     private  float fingerBeginY = 0f;
@@ -57,6 +57,11 @@ public class Monkeycontroller : MonoBehaviour {
           !GameObject.Find("PausedCanvas").GetComponent<Canvas>().enabled)
         {
             monkeymove();
+        }
+        // Below y -20 the monkey has fallen out of view after a hit and is destroyed.
+        if (this.transform.position.y < -20f)
+        {
+            Destroy(this.gameObject.gameObject);
         }
     }
     /// <summary>
@@ -150,12 +155,6 @@ public class Monkeycontroller : MonoBehaviour {
             this.transform.position = new Vector3(2.18f, -1.4f, 0);
             this.transform.localScale = new Vector3(1f, 1f, 1f);
            climb2.Play();
-        }
-        
-        // Below y -20 the monkey has fallen out of view after a hit and is destroyed.
-        if (this.transform.position.y < -20f)
-        {
-            Destroy(this.gameObject.gameObject);
         }
     }
 

@@ -67,7 +67,17 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component, new()
         {
-            var c = new T { gameObject = this };
+            // Like Unity, the engine can't be asked for the screen while a component is constructed.
+            Screen.constructing = true;
+            T c;
+            try
+            {
+                c = new T { gameObject = this };
+            }
+            finally
+            {
+                Screen.constructing = false;
+            }
             components.Add(c);
             return c;
         }
@@ -206,7 +216,14 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width { get; private set; } = 1080;
+        internal static bool constructing;
+        static int screenWidth = 1080;
+
+        public static int width
+        {
+            get => constructing ? throw new UnityException("Screen.width can't be read while a component is constructed; read it in Awake or Start") : screenWidth;
+            private set => screenWidth = value;
+        }
         public static int height { get; private set; } = 1920;
 
         public static void SetResolution(int width, int height, bool fullscreen)
@@ -223,6 +240,11 @@ namespace UnityEngine
         public static int Range(int min, int max) => random.Next(min, max);
         public static float Range(float min, float max) => min + (max - min) * random.NextSingle();
         public static float value => random.NextSingle();
+    }
+
+    public class UnityException : Exception
+    {
+        public UnityException(string message) : base(message) { }
     }
 
     public static class Debug
