@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using System.Collections;
 using cn.sharesdk.unity3d;
 
 
@@ -44,8 +43,8 @@ public class ShareDemo : MonoBehaviour {
         content.SetImagePath(Application.persistentDataPath + "/Shot4Share.png");
 
         PlatformType[] arr = new PlatformType[2];
-        arr[0] = cn.sharesdk.unity3d.PlatformType.WeChatMoments; //分享平台数组，可以设置多个
-        arr[1] = cn.sharesdk.unity3d.PlatformType.WeChat; 
+        arr[0] = PlatformType.WeChatMoments; //分享平台数组，可以设置多个
+        arr[1] = PlatformType.WeChat; 
 
         // The share menu offers only the two WeChat targets in arr, shown at screen position 100,
         // 100.
