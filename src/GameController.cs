@@ -73,8 +73,7 @@ public class GameController : MonoBehaviour {
             float rendre = Random.value;
             if (rendre > 0.5f)
             {
-                Vector3 vector3 = new Vector3(x, transform.position.y + 10, 0);
-                newball = Instantiate(ball, vector3, Quaternion.identity);
+                newball = Instantiate(ball, new Vector3(x, transform.position.y + 10, 0), Quaternion.identity);
                 // Each coconut is destroyed after 5 seconds whether or not it hits.
                 Destroy(newball, 5f);
                 // The score rises when a coconut is spawned, not when it is dodged.
@@ -85,8 +84,7 @@ public class GameController : MonoBehaviour {
             }
             else if (rendre <= 0.5f)
             {
-                Vector3 vector3 = new Vector3(-x, transform.position.y + 10, 0);
-                newball = Instantiate(ball, vector3, Quaternion.identity);
+                newball = Instantiate(ball, new Vector3(-x, transform.position.y + 10, 0), Quaternion.identity);
                 Destroy(newball, 5f);
                 score = score + 1;
                 scoreText.text = "分数：" + score;
