@@ -61,7 +61,7 @@ public class Monkeycontroller : MonoBehaviour {
         // Below y -20 the monkey has fallen out of view after a hit and is destroyed.
         if (this.transform.position.y < -20f)
         {
-            Destroy(this.gameObject.gameObject);
+            Destroy(this.gameObject);
         }
     }
     /// <summary>
