@@ -70,8 +70,8 @@ public class GameController : MonoBehaviour {
             // Coconuts fall on one of two lanes, x 3 or x -3, with equal odds, starting 10 units
             // above this object.
             int x = 3;
-            float rendre = Random.value;
-            if (rendre > 0.5f)
+            float randomValue = Random.value;
+            if (randomValue > 0.5f)
             {
                 newball = Instantiate(ball, new Vector3(x, transform.position.y + 10, 0), Quaternion.identity);
                 // Each coconut is destroyed after 5 seconds whether or not it hits.
@@ -82,7 +82,7 @@ public class GameController : MonoBehaviour {
                 cocoText.text = "分数:" + score;
 
             }
-            else if (rendre <= 0.5f)
+            else if (randomValue <= 0.5f)
             {
                 newball = Instantiate(ball, new Vector3(-x, transform.position.y + 10, 0), Quaternion.identity);
                 Destroy(newball, 5f);

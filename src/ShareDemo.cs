@@ -21,16 +21,16 @@ public class ShareDemo : MonoBehaviour {
         shareScore=GameObject.Find("GameController").GetComponent<GameController>().score;
         // Picks one of three messages with roughly equal odds; the ranges together cover every
         // value from 0 to 1.
-        float rendre = Random.value;
-        if (rendre < 0.33f)
+        float randomValue = Random.value;
+        if (randomValue < 0.33f)
         {
             content.SetText(shareScore + "分！哈哈哈，来超越我吧！\n游戏下载地址：http://a.app.qq.com/o/simple.jsp?pkgname=com.DALTEREL.MonkeyAndCoconut");
         }
-        if (rendre >= 0.33f && rendre < 0.66f)
+        if (randomValue >= 0.33f && randomValue < 0.66f)
         {
             content.SetText(shareScore + "分！我使出了洪荒之力啊！还有谁？！\n游戏下载地址：http://a.app.qq.com/o/simple.jsp?pkgname=com.DALTEREL.MonkeyAndCoconut");
         }
-        if (rendre >= 0.66f)
+        if (randomValue >= 0.66f)
         {
             content.SetText(shareScore + "分！先给自己定个小目标，赚个一个亿！\n游戏下载地址：http://a.app.qq.com/o/simple.jsp?pkgname=com.DALTEREL.MonkeyAndCoconut");
         }
